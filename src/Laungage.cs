@@ -61,7 +61,7 @@ public class Laungage
         {
 
             // Expects the TextAsset to hold a flat JSON object of string to string. On failure
-            // loadingFail stays false here, unlike in the file-based loader.
+            // loadingFail is set, as in the file-based loader.
             translations = StringToDictionary(textAsset.text);
             load = true;
             onSuces?.Invoke();
@@ -70,6 +70,7 @@ public class Laungage
         {
             Debug.LogError("try catch OnReadFileComplit");
             Debug.LogException(e);
+            loadingFail = true;
             onFail?.Invoke();
         }
     }

@@ -40,7 +40,7 @@ namespace Language
             textToFormat = LEManager.GetTextToFormat(key);
             // If SetParametrsString was never called, the parameters are null and the template is
             // used as is.
-            translateText.text = string.Format(textToFormat, parametrsObjects);
+            translateText.text = parametrsObjects == null ? textToFormat : string.Format(textToFormat, parametrsObjects);
         }
         
         private void OnDestroy()

@@ -27,7 +27,7 @@ namespace Language
 
         public List<string> AvailableLaungage()
         {
-            return launguageFiles.AvailableLaungage();
+            return laungageFiles.AvailableLaungage();
         }
         
         protected override void InitializeSingleton()
@@ -37,12 +37,10 @@ namespace Language
             
             
 
-            // This initializes laungageFiles, but lookups go through launguageFiles. Both fields
-            // are separate serialized references.
             laungageFiles.MyInit();
             // English is loaded up front so Get can fall back to it while another language is
             // current.
-            _engLaungage = launguageFiles.GetLaungageById(keyLaungage);
+            _engLaungage = laungageFiles.GetLaungageById(keyLaungage);
             _engLaungage?.LoadText(null,null);
 
             ForceCurrentLocSet((GetLanguageCode()));
@@ -187,7 +185,7 @@ namespace Language
         private void OnFail()
         {
             Debug.LogError("OnFail try load keyLaungage=en-US");
-            var lang = launguageFiles.GetLaungageById(keyLaungage);
+            var lang = laungageFiles.GetLaungageById(keyLaungage);
             
             if (lang != null)
             {
@@ -228,12 +226,12 @@ namespace Language
         /// </summary>
         public void ForceCurrentLocSet(string _newlocSet, bool save = false)
         {
-            var lang = launguageFiles.GetLaungageById(_newlocSet);
+            var lang = laungageFiles.GetLaungageById(_newlocSet);
             
             if (lang == null)
             {
                 Debug.LogError("Laungage not exsits using keyLaungage=en-US");
-                lang = launguageFiles.GetLaungageById(keyLaungage);
+                lang = laungageFiles.GetLaungageById(keyLaungage);
                 _newlocSet = keyLaungage;
             }
 
