@@ -25,6 +25,7 @@ public class TextSheetProcessorTests
         {
             new[] { "id", "text en-US", "text pl-PL" },
             new[] { "a", "Other", "Inny" },
+            new string[0],
             new[] { "b", "B", "B pl" }
         });
         processor.ProcessRange("3", "Broken", new[]

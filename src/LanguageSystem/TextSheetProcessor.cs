@@ -59,7 +59,7 @@ namespace LanguageSystem
 
                 for (int i = 1; i < values.Length; i++)
                 {
-                    if (values[i] != null)
+                    if (values[i] != null && values[i].Length > 0)
                     {
                         string locId = values[i][0];
                         foreach (int index in cols)
