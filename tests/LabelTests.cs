@@ -38,6 +38,10 @@ public class LabelTests : SceneTest
         Assert.Equal("Found 3 items, well done!", dynamicText.translateText.text);
         manager.ForceCurrentLocSet("pl-PL");
         WaitUntil(() => dynamicText.translateText.text == "Znaleziono 3 przedmiotów, brawo!");
+        dynamicText.key = "Missing";
+        manager.ForceCurrentLocSet("pl-PL");
+        WaitUntil(() => dynamicText.translateText.text == "");
+        Assert.False(manager.CurrentLaungageFail);
     }
 
     [Fact]

@@ -113,14 +113,14 @@ namespace Language
         }
 
         /// <summary>
-        /// Returns an empty string, not the key, when the language is not loaded or the key is
-        /// empty. When the loaded language lacks the key, the result is null.
+        /// Returns an empty string, not the key, when the language is not loaded, the key is
+        /// empty or the loaded language lacks the key.
         /// </summary>
         public static string GetTextToFormat(string key)
         {
             string text;
             GetLocString(key, out text);
-            return text;
+            return text ?? string.Empty;
         }
 
         /// <summary>
