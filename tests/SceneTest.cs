@@ -46,8 +46,8 @@ public abstract class SceneTest : IDisposable
     }
 
     /// <summary>
-    /// Wakes an LEManager with the saved language code ("" for none) and waits until English and the
-    /// current language have loaded or failed.
+    /// Wakes an LEManager with the saved language code ("" for none) and waits until English has
+    /// loaded or failed and the start-up's own change has been raised (or the current language failed).
     /// </summary>
     protected LEManager StartManager(string savedCode, params LaungageScritableObject[] builtIn)
     {
@@ -57,9 +57,11 @@ public abstract class SceneTest : IDisposable
         var managerObject = Inactive("LEManager");
         var manager = managerObject.AddComponent<LEManager>();
         manager.laungageFiles = laungageFiles;
+        bool changed = false;
+        LEManager.OnLanguageChanged += () => changed = true;
         managerObject.SetActive(true);
         var english = laungageFiles.GetLaungageById("en-US");
-        WaitUntil(() => (english.Load || english.LoadingFail) && (manager.CurrentLaungageLoad || manager.CurrentLaungageFail));
+        WaitUntil(() => (english.Load || english.LoadingFail) && (changed || manager.CurrentLaungageFail));
         return manager;
     }
 
