@@ -20,7 +20,7 @@ namespace Language
         public static readonly string LOC_PATH = TranslationCSVExporter.LOC_PATH;
         public const string ChineseLangCode = "zh-CN";
         private const string SavedLangCode = "SavedLangCode";
-        internal string _locSet = "en-US";
+        internal string _locSet = keyLaungage;
         [NonSerialized] public Laungage _currentLaungage;
         private Laungage _engLaungage;
         private const string keyLaungage = "en-US";
@@ -43,7 +43,7 @@ namespace Language
             _engLaungage = laungageFiles.GetLaungageById(keyLaungage);
             _engLaungage?.LoadText(null,null);
 
-            ForceCurrentLocSet((GetLanguageCode()));
+            ForceCurrentLocSet(GetLanguageCode());
 
 
         }
@@ -74,9 +74,9 @@ namespace Language
 
             // Assumes _engLaungage is not null. When no "en-US" language exists, this throws for
             // any key missing from a non-English language.
-            if (MonoBehaviourSingleton<LEManager>.Instance._locSet != keyLaungage)
+            if (Instance._locSet != keyLaungage)
             {
-                MonoBehaviourSingleton<LEManager>.Instance._engLaungage.TryGetValue(key, out value);
+                Instance._engLaungage.TryGetValue(key, out value);
                 if (!string.IsNullOrEmpty(value))
                 {
                     return value;
@@ -88,7 +88,7 @@ namespace Language
         
         public static String[] GetAllKeys()
         {
-            if (MonoBehaviourSingleton<LEManager>.Instance._currentLaungage.TryGetKeys(out string[] keys))
+            if (Instance._currentLaungage.TryGetKeys(out string[] keys))
             {
                 return keys;
             }
@@ -157,12 +157,12 @@ namespace Language
 
         
 
-            if (MonoBehaviourSingleton<LEManager>.Instance._currentLaungage.Load)
+            if (Instance._currentLaungage.Load)
             {
-                return MonoBehaviourSingleton<LEManager>.Instance._currentLaungage.TryGetValue(key, out result);
+                return Instance._currentLaungage.TryGetValue(key, out result);
             }
                
-            if (MonoBehaviourSingleton<LEManager>.Instance._currentLaungage.LoadingFail)
+            if (Instance._currentLaungage.LoadingFail)
                 Debug.LogError("no translation load translation fail");
             else
                 Debug.LogError("no translation load translation not Load yet");
