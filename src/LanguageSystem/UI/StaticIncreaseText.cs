@@ -40,8 +40,7 @@ namespace LanguageSystem.UI
         {
             if (LEManager.Instance._currentLaungage.Id == languageId)
             {
-                float tmpFontSize = _textMeshProUGUI.fontSize;
-                _textMeshProUGUI.fontSize = tmpFontSize * fontMultiplayer;
+                _textMeshProUGUI.fontSize *= fontMultiplayer;
 
 
             }
