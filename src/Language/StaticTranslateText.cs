@@ -29,10 +29,10 @@ namespace Language
 
         private void SetTranslateText()
         {
-            string tmp = LEManager.Get(key);
+            string translation = LEManager.Get(key);
             // Get already returns the key when no translation is found; this also covers an empty
             // result.
-            textMeshProUGUI.text = string.IsNullOrEmpty(tmp) ? key : tmp;
+            textMeshProUGUI.text = string.IsNullOrEmpty(translation) ? key : translation;
         }
         
         
